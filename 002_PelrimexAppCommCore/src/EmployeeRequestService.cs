@@ -176,7 +176,7 @@ namespace Pelrimex.AppComm.Core
 
 			// Only a successful registration that carries the created request updates the cache;
 			// on any other outcome the result is returned and the cache is left alone.
-			if (employeeRequestResult != null && employeeRequestResult.Result == EmployeeRequestRegistrationResult.Success && employeeRequestResult.Request != null)
+			if (employeeRequestResult != null && employeeRequestResult.Result == EmployeeRequestOperationResult.OK && employeeRequestResult.Request != null)
 			{
 				// Combines the caller's own inputs (profile, department, comment) with the fields
 				// the server returned for the new request, so the cached list shows it without a
