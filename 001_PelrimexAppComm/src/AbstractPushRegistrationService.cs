@@ -65,7 +65,7 @@ namespace Pelrimex.AppComm
         /// <value>The name of the device.</value>
         public abstract string DeviceName { get; }
 
-        public abstract AppDeviceWebClient.AppPushNotificationServiceType NotificationServiceType { get; }
+        public abstract Core.AppDeviceWebClient.AppPushNotificationServiceType NotificationServiceType { get; }
 
         protected AbstractPushRegistrationService()
         {

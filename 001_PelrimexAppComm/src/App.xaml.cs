@@ -5,12 +5,8 @@ using System.Resources;
 
 using Xamarin.Forms;
 
-using Prism;
-using Prism.Behaviors;
-using Prism.Events;
-using Prism.Logging;
 using Prism.Unity;
-using Microsoft.Practices.Unity;
+using Unity;
 
 // architekcja cała na prism -> tworzeniem ekranów zarządza nawigacja komponując widoki na podstawie modelu widoku z bindowaniem do XAML
 

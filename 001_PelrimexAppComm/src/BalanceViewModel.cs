@@ -1,6 +1,6 @@
 using Prism.Mvvm;
 using Xamarin.Forms;
-using static Pelrimex.AppComm.Core.BalanceWebClient;
+using Pelrimex.AppComm.Core.BalanceWebClient;
 using Prism.Navigation;
 
 namespace Pelrimex.AppComm

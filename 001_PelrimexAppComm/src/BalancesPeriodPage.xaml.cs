@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using Pelrimex.AppComm.Localization;
-using Pelrimex.AppComm.ViewModels.Balances;
 using Prism.Navigation;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -17,7 +16,7 @@ namespace Pelrimex.AppComm
             WireViewModelEvents();
         }
 
-        private async Task Cell_OnTapped(object sender, EventArgs e)
+        private async void Cell_OnTapped(object sender, EventArgs e)
         {
             var cell = sender as Cell;
             if (cell?.Parent is ListView listView)

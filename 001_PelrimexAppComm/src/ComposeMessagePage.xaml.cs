@@ -10,6 +10,9 @@ namespace Pelrimex.AppComm
 
             WireViewModelEvents();
 
+            // The page closes once its message is sent.
+            ((ComposeMessageViewModel)ViewModel).MessageSent += PopBack;
+
             // The paths name view-model properties, so the picker fills once AutowireViewModel has
             // set the BindingContext.
             RecipientPicker.SetBinding(Picker.ItemsSourceProperty, "MessageRecipients");

@@ -1,4 +1,3 @@
-using Pelrimex.AppComm.Common.Events;
 using Pelrimex.AppComm.Common.Localization;
 using Pelrimex.AppComm.Core;
 using Pelrimex.AppComm.Core.MessageWebClient;

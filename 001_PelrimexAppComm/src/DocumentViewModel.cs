@@ -2,7 +2,7 @@ using Pelrimex.AppComm.Common.Localization;
 using Pelrimex.AppComm.Core.DocumentWebClient;
 using SkiaSharp;
 using Xamarin.Forms;
-using ItemViewModel = Pelrimex.AppComm.Core.ItemViewModel<Pelrimex.AppComm.Core.DocumentWebClient.DocumentInfo>;
+using ItemViewModel = Pelrimex.AppComm.ItemViewModel<Pelrimex.AppComm.Core.DocumentWebClient.DocumentInfo>;
 
 namespace Pelrimex.AppComm
 {
@@ -27,6 +27,8 @@ namespace Pelrimex.AppComm
         public Command OpenCommand { get; private set; }
 
         public Command DeleteCommand { get; private set; }
+
+        public Command AcknowledgeCommand { get; set; }
 
         public DocumentViewModel(DocumentInfo model, Command openCommand, Command deleteCommand) : base(model)
         {

@@ -87,7 +87,7 @@ namespace Pelrimex.AppComm
                 var viewModels = new ObservableCollection<DocumentViewModel>();
                 foreach (var documentInfo in documentInfos)
                 {
-                    var viewModel = new DocumentViewModel(documentInfo, OpenCommand, DeleteCommand);
+                    var viewModel = new DocumentViewModel(documentInfo, OpenCommand, DeleteCommand) { AcknowledgeCommand = AcknowledgeCommand };
                     viewModels.Add(viewModel);
                 }
                 Items = viewModels;

@@ -1,9 +1,8 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Prism.Modularity;
 using Prism.Commands;
-using Microsoft.Practices.Unity;
+using Unity;
 using SkiaSharp.Views.Forms;
 using SkiaSharp;
 

@@ -163,10 +163,10 @@ namespace Pelrimex.AppComm
 			// through today plus 6.
 			var dateTo = DateTime.Today.AddDays(ApplicationSettings.Instance.MaxFutureDuties - 1);
 
-			BalanceWebClient.BalancesInfo balancesInfo;
-			ConfigurationWebClient.ConfigurationSettings configurationSettings;
-			ObservableCollection<DutyWebClient.Duty> duties;
-			ObservableCollection<MessageWebClient.Message> messages;
+			Core.BalanceWebClient.BalancesInfo balancesInfo;
+			Core.ConfigurationWebClient.ConfigurationSettings configurationSettings;
+			ObservableCollection<Core.DutyWebClient.Duty> duties;
+			ObservableCollection<Core.MessageWebClient.Message> messages;
 
 			// Live and cached paths fetch the same four sets in the same order; only the source
 			// differs.
@@ -198,7 +198,7 @@ namespace Pelrimex.AppComm
 		/// the label is hidden and reset to "...". Several matches leave the last one shown.
 		/// Conversion errors fall back to the hidden state.
 		/// </summary>
-		private void SetBalancesInfo(BalanceWebClient.BalancesInfo value)
+		private void SetBalancesInfo(Core.BalanceWebClient.BalancesInfo value)
 		{
 			if (value == null) return;
 
@@ -226,7 +226,7 @@ namespace Pelrimex.AppComm
 		/// Unanswered count is all messages minus answered ones, e.g. 12 total with 9 answered
 		/// shows "3". A null list leaves the label as it was.
 		/// </summary>
-		private void SetMessagesInfo(ObservableCollection<MessageWebClient.Message> values)
+		private void SetMessagesInfo(ObservableCollection<Core.MessageWebClient.Message> values)
 		{
 			if (values == null) return;
 
@@ -250,7 +250,7 @@ namespace Pelrimex.AppComm
 		/// Hours are widened outward to whole values, e.g. 6:30 to 18:15 becomes 6 and 19. Null
 		/// settings fall back to the full day, 0 to 24.
 		/// </summary>
-		private void SetConfiguration(ConfigurationWebClient.ConfigurationSettings settings)
+		private void SetConfiguration(Core.ConfigurationWebClient.ConfigurationSettings settings)
 		{
 			try
 			{
@@ -264,7 +264,7 @@ namespace Pelrimex.AppComm
 			}
 		}
 
-		private void SetDependentProperties(ObservableCollection<DutyWebClient.Duty> duties, ConfigurationWebClient.ConfigurationSettings colorMappings)
+		private void SetDependentProperties(ObservableCollection<Core.DutyWebClient.Duty> duties, Core.ConfigurationWebClient.ConfigurationSettings colorMappings)
 		{
 			// The earliest server timestamp among the duties is kept. An empty or null result
 			// clears both it and the list.

@@ -1,4 +1,3 @@
-using Prism.Events;
 using Prism.Navigation;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

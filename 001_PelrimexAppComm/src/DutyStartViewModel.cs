@@ -4,6 +4,7 @@ using Xamarin.Forms;
 using Prism.Navigation;
 
 using Pelrimex.AppComm.Common;
+using Pelrimex.AppComm.Common.Localization;
 using Pelrimex.AppComm.Core;
 
 namespace Pelrimex.AppComm

@@ -43,7 +43,7 @@ namespace Pelrimex.AppComm
         /// <param name="srcText"></param>
         /// <param name="parameters"></param>
         /// <returns></returns>
-        public static string SubstituteParameters(String srcText, Dictionary<string, VariantParameter> parameters)
+        public static string SubstituteParameters(this String srcText, Dictionary<string, VariantParameter> parameters)
         {
             // Placeholders look like $(id) or $(id:format). For example, "Start $(t:HH:mm)" yields
             // id "t" and format "HH:mm", because only the first colon splits.

@@ -1,5 +1,3 @@
-using Pelrimex.AppComm.Common.Pages.Duty;
-using Pelrimex.AppComm.Common.Pages.Messages;
 using Pelrimex.AppComm.Core;
 using Pelrimex.AppComm.Core.ConfigurationWebClient;
 using Pelrimex.AppComm.Core.FunctionAccessWebClient;
@@ -8,15 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Pelrimex.AppComm.Common.Pages.Login;
-using Pelrimex.AppComm.Common.Pages.Splitter;
 using static Pelrimex.AppComm.Common.Localization.TextResource;
-using Pelrimex.AppComm.Common.Pages.Settings;
-using Pelrimex.AppComm.Common.Pages.Documents;
-using Pelrimex.AppComm.Common.Pages.Balances;
-using Pelrimex.AppComm.Common.Pages.StartDuty;
-using Pelrimex.AppComm.Common.Pages.Dialogs;
-using Pelrimex.AppComm.Common.Pages.Duty.ActivitiesAndAbsences;
 
 namespace Pelrimex.AppComm
 {
@@ -136,7 +126,7 @@ namespace Pelrimex.AppComm
             {
                 Title = RES_SettingsMenuTitle,
                 DetailText = RES_SettingsDescription,
-                ViewModelType = typeof(Pelrimex.AppComm.Common.Pages.Settings.SettingsViewModel),
+                ViewModelType = typeof(Pelrimex.AppComm.SettingsViewModel),
                 PageType = typeof(SettingsPage),
                 NavigationPath = "NavigationPage/SettingsPage"
             };
@@ -146,7 +136,7 @@ namespace Pelrimex.AppComm
             {
                 Title = RES_DutiesMenuTitle,
                 DetailText = RES_DutiesDescription,
-                ViewModelType = typeof(Pelrimex.AppComm.Common.Pages.Duty.DutiesViewModel),
+                ViewModelType = typeof(Pelrimex.AppComm.DutiesViewModel),
                 PageType = typeof(DutiesPage),
                 NavigationPath = "NavigationPage/DutiesPage"
             };
@@ -186,8 +176,8 @@ namespace Pelrimex.AppComm
             {
                 Title = RES_DutyStartMenuTitle,
                 DetailText = RES_DutyStartDesctiption,
-                ViewModelType = typeof(Pelrimex.AppComm.Common.Pages.StartDuty.DutyStartViewModel),
-                PageType = typeof(Pelrimex.AppComm.Common.Pages.StartDuty.DutyStartPage),
+                ViewModelType = typeof(Pelrimex.AppComm.DutyStartViewModel),
+                PageType = typeof(Pelrimex.AppComm.DutyStartPage),
                 NavigationPath = "NavigationPage/DutyStartPage"
             };
             menuItems.Add(item.PageType, item);
@@ -196,8 +186,8 @@ namespace Pelrimex.AppComm
             {
                 Title = RES_RequestOvertimeMenuTitle,
                 DetailText = RES_RequestOvertimeDescription,
-                ViewModelType = typeof(Pelrimex.AppComm.Common.Pages.Dialogs.RequestOvertimeViewModel),
-                PageType = typeof(Pelrimex.AppComm.Common.Pages.Dialogs.RequestOvertimePage),
+                ViewModelType = typeof(Pelrimex.AppComm.RequestOvertimeViewModel),
+                PageType = typeof(Pelrimex.AppComm.RequestOvertimePage),
                 NavigationPath = "NavigationPage/RequestOvertimePage"
             };
             menuItems.Add(item.PageType, item);
@@ -206,8 +196,8 @@ namespace Pelrimex.AppComm
             {
                 Title = RES_OvertimeRequestsMenuTitle,
                 DetailText = RES_OvertimeRequestsDescription,
-                ViewModelType = typeof(Pelrimex.AppComm.Common.Pages.Dialogs.OvertimeRequestsViewModel),
-                PageType = typeof(Pelrimex.AppComm.Common.Pages.Dialogs.OvertimeRequestsPage),
+                ViewModelType = typeof(Pelrimex.AppComm.OvertimeRequestsViewModel),
+                PageType = typeof(Pelrimex.AppComm.OvertimeRequestsPage),
                 NavigationPath = "NavigationPage/OvertimeRequestsPage"
             };
             menuItems.Add(item.PageType, item);
@@ -216,8 +206,8 @@ namespace Pelrimex.AppComm
             {
                 Title = RES_ActivitiesAndAbsences,
                 DetailText = RES_ActivitiesAndAbsences,
-                ViewModelType = typeof(Pelrimex.AppComm.Common.Pages.Duty.ActivitiesAndAbsences.DutyActivitiesViewModel),
-                PageType = typeof(Pelrimex.AppComm.Common.Pages.Duty.ActivitiesAndAbsences.DutyActivitiesPage),
+                ViewModelType = typeof(Pelrimex.AppComm.DutyActivitiesViewModel),
+                PageType = typeof(Pelrimex.AppComm.DutyActivitiesPage),
                 NavigationPath = "NavigationPage/DutyActivitiesPage"
             };
             menuItems.Add(item.PageType, item);            
@@ -250,7 +240,7 @@ namespace Pelrimex.AppComm
                  * Is one of these functions in the list of offered ones, than must be the
                  * service-bundle delivered
                  */
-                if (allPermissions.Contains(CommFunctionAccessKey.Duty_DutyList_Customer_Use))
+                if (allPermissions.Contains(CommFunctionAccessKey.Roster))
                 {
                     // One permission unlocks both duty pages, and they are listed together.
                     MenuItems.Add(definedMenuItems[typeof(DutiesPage)]);
@@ -261,21 +251,21 @@ namespace Pelrimex.AppComm
                 {
                     MenuItems.Add(definedMenuItems[typeof(MessagesPage)]);
                 }
-                if (allPermissions.Contains(CommFunctionAccessKey.Account_Balanced_RoleCustomer_Use))
+                if (allPermissions.Contains(CommFunctionAccessKey.Balances))
                 {
                     MenuItems.Add(definedMenuItems[typeof(BalancesPeriodPage)]);
                 }
-                if (allPermissions.Contains(CommFunctionAccessKey.Document_Document_Use))
+                if (allPermissions.Contains(CommFunctionAccessKey.Documents))
                 {
                     MenuItems.Add(definedMenuItems[typeof(DocumentsPage)]);
                 }
                 // A function own by customer to start a own duty
-                if (allPermissions.Contains(CommFunctionAccessKey.Duty_StartOwnDuty))
+                if (allPermissions.Contains(CommFunctionAccessKey.DutyStart))
                 {
                     MenuItems.Add(definedMenuItems[typeof(DutyStartPage)]);
                 }
                 // A function own by customer to request for overtime
-                if (allPermissions.Contains(CommFunctionAccessKey.Duty_RequestOvertime))
+                if (allPermissions.Contains(CommFunctionAccessKey.RequestOvertime))
                 {
                     // The overtime permission shows the page listing overtime requests.
                     MenuItems.Add(definedMenuItems[typeof(OvertimeRequestsPage)]);

@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using Pelrimex.AppComm.Common.Localization;
 using Pelrimex.AppComm.Core;
-using Pelrimex.AppComm.Helper;
 using Prism.Navigation;
 using Xamarin.Forms;
 
@@ -15,8 +14,8 @@ namespace Pelrimex.AppComm
 		readonly MessageService messagesService;
 		bool isPickerVisible;
 
-		MessageWebClient.Message message = new MessageWebClient.Message();
-		MessageWebClient.MessageAnswer selectedAnswer;
+		Core.MessageWebClient.Message message = new Core.MessageWebClient.Message();
+		Core.MessageWebClient.MessageAnswer selectedAnswer;
 		Command answerMessageCommand;
 
 		public Func<string, string, string, string[], Task<string>> ActionSheetAsync;
@@ -29,16 +28,17 @@ namespace Pelrimex.AppComm
 			set { SetProperty(ref isPickerVisible, value); }
 		}
 
-		public MessageWebClient.MessageAnswer SelectedAnswer
+		public Core.MessageWebClient.MessageAnswer SelectedAnswer
 		{
 			get { return selectedAnswer; }
 			set { SetProperty(ref selectedAnswer, value); }
 		}
 
-		public MessageWebClient.Message Model
+		public Core.MessageWebClient.Message Model
 		{
 			get { return message; }
-			set { SetProperty(ref message, value); }
+			// The answered state of a model is shown again when it changes.
+			set { if (SetProperty(ref message, value) && value != null) value.PropertyChanged += NotifyModelPropertyChanged; }
 		}
 
 		public FormattedString IsAnswered
@@ -148,7 +148,7 @@ namespace Pelrimex.AppComm
 		{
 		}
 
-		async Task ReplyToServerAsync(MessageWebClient.MessageAnswer selectedMessageAnswer)
+		async Task ReplyToServerAsync(Core.MessageWebClient.MessageAnswer selectedMessageAnswer)
 		{
 			if (selectedMessageAnswer != null)
 			{
@@ -174,7 +174,7 @@ namespace Pelrimex.AppComm
 				}
 				catch (Exception exception)
 				{
-					await HandleException(exception, attemptRetry: false);
+					await HandleException(exception, appendInnerException: false);
 				}
 			}
 		}
@@ -190,7 +190,7 @@ namespace Pelrimex.AppComm
 		public void OnNavigatingTo(NavigationParameters parameters)
 		{
 			// A missing or wrongly typed parameter sets the model to null.
-			Model = parameters["Message"] as MessageWebClient.Message;
+			Model = parameters["Message"] as Core.MessageWebClient.Message;
 		}
 	}
 }

@@ -13,6 +13,9 @@ namespace Pelrimex.AppComm
 		{
 			InitializeComponent();
 			WireViewModelEvents();
+
+			// The answers of a row are offered in the page's action sheet.
+			((MessagesViewModel)this.ViewModel).ActionSheetAsync = DisplayActionSheet;
 		}
 
 		private void List_OnTapped(object sender, EventArgs ev)

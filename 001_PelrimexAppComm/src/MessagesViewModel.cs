@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using Pelrimex.AppComm.Common.Localization;
 using Pelrimex.AppComm.Core;
-using Pelrimex.AppComm.Helper;
 using Prism.Navigation;
 using Xamarin.Forms;
 
@@ -28,6 +27,11 @@ namespace Pelrimex.AppComm
 		}
 
 		bool hasSendMessagePermission;
+
+		/// <summary>
+		/// The page's action sheet, handed to every row to pick an answer.
+		/// </summary>
+		public Func<string, string, string, string[], Task<string>> ActionSheetAsync;
 
 		bool HasSendMessagePermission
 		{
@@ -68,8 +72,8 @@ namespace Pelrimex.AppComm
 
 			var functionAccessService = new FunctionAccessService(settings.ServicesBaseUrl, settings.EmployeeNumber, settings.Password);
 
-			ObservableCollection<MessageWebClient.Message> messages;
-			ObservableCollection<FunctionAccessWebClient.CommFunctionAccessKey> accessKeys;
+			ObservableCollection<Core.MessageWebClient.Message> messages;
+			ObservableCollection<Core.FunctionAccessWebClient.CommFunctionAccessKey> accessKeys;
 
 			if (live)
 			{
@@ -84,12 +88,12 @@ namespace Pelrimex.AppComm
 
 			// Sending is allowed only when the permission list holds this key, whether it was
 			// fetched live or from the cache.
-			HasSendMessagePermission = accessKeys.Contains(FunctionAccessWebClient.CommFunctionAccessKey.SenddemessagenablesComm);
+			HasSendMessagePermission = accessKeys.Contains(Core.FunctionAccessWebClient.CommFunctionAccessKey.SendMessage);
 
 			SetDependentProperties(messages);
 		}
 
-		void SetDependentProperties(ObservableCollection<MessageWebClient.Message> messages)
+		void SetDependentProperties(ObservableCollection<Core.MessageWebClient.Message> messages)
 		{
 			if (messages != null && messages.Any())
 			{
@@ -104,8 +108,11 @@ namespace Pelrimex.AppComm
 					var newMessageViewModel = new MessageViewModel(NavigationService)
 											  {
 												  Model = message,
-												  DeleteCommand = DeleteCommand
+												  DeleteCommand = DeleteCommand,
+												  ActionSheetAsync = ActionSheetAsync
 											  };
+					// A row's notices, such as the answer sent, are shown by this page.
+					newMessageViewModel.NotifingAsync += (sender, e) => OnNotifyAsync(e);
 
 					newMessages.Add(newMessageViewModel);
 				}
@@ -147,7 +154,7 @@ namespace Pelrimex.AppComm
 					}
 					catch (Exception exception)
 					{
-						await HandleException(exception, attemptRetry: false);
+						await HandleException(exception, appendInnerException: false);
 					}
 				}
 				else

@@ -32,31 +32,31 @@ namespace Pelrimex.AppComm
 
             switch (employeeRequestResult.Result)
             {
-                case EmployeeRequestOperationResult.Success:
+                case EmployeeRequestOperationResult.OK:
                     message = TextResource.RES_YourRequestIsAccepted;
                     break;
-                case EmployeeRequestOperationResult.Error:
+                case EmployeeRequestOperationResult.InternalError:
                     message = TextResource.RES_ERROR_InternalErrorInformHotline;
                     break;
                 case EmployeeRequestOperationResult.PhaseViolation:
                     message = defaultMessage + TextResource.RES_ERROR_YourRequestCannotBeAcceptedDueToAPhaseViolation;
                     break;
-                case EmployeeRequestOperationResult.DeadLineExceeded:
+                case EmployeeRequestOperationResult.OneDayOnly:
                     message = defaultMessage + TextResource.RES_ERROR_RequestsOfThisTypeMayOnlyApplyByTheDay;
                     break;
-                case EmployeeRequestOperationResult.RequestMayOnlyApplyForNextCalendarWeek:
+                case EmployeeRequestOperationResult.TheNextCalendarWeekOnly:
                     message = defaultMessage + TextResource.RES_ERROR_RequestsOfThisTypeMayOnlyApplyForTheNextCalendarWeek;
                     break;
-                case EmployeeRequestOperationResult.DuplicateRequest:
+                case EmployeeRequestOperationResult.SameTypeAlreadyPending:
                     message = defaultMessage + TextResource.RES_ERROR_RequestOfThisTypeIsAlreadyPending;
                     break;
-                case EmployeeRequestOperationResult.RequestWasProcessed:
+                case EmployeeRequestOperationResult.AlreadyProcessed:
                     message = defaultMessage + TextResource.RES_ERROR_TheRequestHasAlreadyBeenProcessed;
                     break;
-                case EmployeeRequestOperationResult.OvertimeRequestNotFound:
+                case EmployeeRequestOperationResult.RequestNotFound:
                     message = defaultMessage + TextResource.RES_ERROR_OvertimeRequestNotFound;
                     break;
-                case EmployeeRequestOperationResult.AbsenceRequestViolation:
+                case EmployeeRequestOperationResult.NotApplyOnAbsence:
                     // The absence text has a placeholder filled from the result parameters, so it
                     // is only built when the absence abbreviation key is present; otherwise
                     // message stays null.
@@ -68,7 +68,7 @@ namespace Pelrimex.AppComm
                         }
                     }
                     break;
-                case EmployeeRequestOperationResult.BalanceAccountLimitsExceeded:
+                case EmployeeRequestOperationResult.UpperOrLowerLimitForAccountExceededOrUndercut:
                     // The account limit text is built only when the balance account number key is
                     // present; otherwise message stays null.
                     if (employeeRequestResult.ResultInfo?.Parameters != null)

@@ -86,10 +86,10 @@ namespace Pelrimex.AppComm
         }
         ObservableCollection<OperatingDepartmentInfo> operationDepartments;
         /// <summary>
-        /// This property is private, so bindings only see HaveAnyOperationDepartments, which is
-        /// raised again whenever this list is replaced.
+        /// The department picker's items; HaveAnyOperationDepartments is raised again whenever
+        /// this list is replaced.
         /// </summary>
-        ObservableCollection<OperatingDepartmentInfo> OperationDepartments
+        public ObservableCollection<OperatingDepartmentInfo> OperationDepartments
         {
             get { return operationDepartments; }
             set
@@ -166,7 +166,7 @@ namespace Pelrimex.AppComm
                 // The message is built before the success check, so an unknown result code throws
                 // into the catch even on the success path.
                 var requestMessage = requestOvertimeRequestMessage.GetMessage(result);
-                if (result.Result == EmployeeRequestOperationResult.Success)
+                if (result.Result == EmployeeRequestOperationResult.OK)
                 {
                     await NavigationService.GoBackAsync();
                     return;
