@@ -37,8 +37,15 @@ namespace Pelrimex.AppComm
 		public Core.MessageWebClient.Message Model
 		{
 			get { return message; }
-			// The answered state of a model is shown again when it changes.
-			set { if (SetProperty(ref message, value) && value != null) value.PropertyChanged += NotifyModelPropertyChanged; }
+			set
+			{
+				// The answered state is shown for the new model and again whenever it changes.
+				if (SetProperty(ref message, value) && value != null)
+				{
+					value.PropertyChanged += NotifyModelPropertyChanged;
+					NotifyModelPropertyChanged(value, new System.ComponentModel.PropertyChangedEventArgs(nameof(Model.IsAnswered)));
+				}
+			}
 		}
 
 		public FormattedString IsAnswered
