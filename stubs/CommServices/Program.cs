@@ -89,8 +89,6 @@ app.MapPost("/DocumentService.svc/{mark}/{id:guid}", (HttpContext context, strin
             document.Read = true;
             return Results.Ok();
         case "MarkAsAcknowledged":
-            if (!document.Info.AcknowledgementDateTime.HasValue)
-                return Results.BadRequest();
             document.Info.AcknowledgedDateTime = DateTime.Now;
             return Results.Ok();
         case "MarkAsDeleted":
