@@ -156,29 +156,37 @@ namespace AppCommHost
         /// </summary>
         private void Settle(TimeSpan timeout)
         {
-            for (var round = 0; round < 20; round++)
+            var end = DateTime.UtcNow + timeout;
+            while (DateTime.UtcNow < end)
             {
-                ui.RunUntilIdle(() => dialogs.Any(), timeout);
+                ui.RunUntilIdle(() => dialogs.Any(), end - DateTime.UtcNow);
                 var pages = ShownPages(App?.MainPage).ToList();
                 if (pages.SequenceEqual(shownPages))
                     return;
-                foreach (var page in shownPages.Except(pages).Reverse())
-                    page.SendDisappearing();
-                foreach (var page in pages.Except(shownPages))
+                ui.Run(() =>
                 {
-                    page.IsPlatformEnabled = true;
-                    page.SendAppearing();
-                }
+                    foreach (var page in shownPages.Except(pages).Reverse())
+                        page.SendDisappearing();
+                    foreach (var page in pages.Except(shownPages))
+                    {
+                        page.IsPlatformEnabled = true;
+                        page.SendAppearing();
+                    }
+                });
                 shownPages = pages;
             }
         }
 
         private Screen Render(string notice = null)
         {
-            var menu = App?.MainPage is MasterDetailPage masterDetailPage && masterDetailPage.IsPresented ? masterDetailPage.Master : null;
-            if (menu != null)
-                menu.IsPlatformEnabled = true;
-            return Screen = new Screen(shownPages.LastOrDefault(), menu, dialogs.FirstOrDefault(), notice);
+            ui.Run(() =>
+            {
+                var menu = App?.MainPage is MasterDetailPage masterDetailPage && masterDetailPage.IsPresented ? masterDetailPage.Master : null;
+                if (menu != null)
+                    menu.IsPlatformEnabled = true;
+                Screen = new Screen(shownPages.LastOrDefault(), menu, dialogs.FirstOrDefault(), notice);
+            });
+            return Screen;
         }
 
         private static IEnumerable<Page> ShownPages(Page page)

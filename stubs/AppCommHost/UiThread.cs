@@ -13,19 +13,19 @@ namespace AppCommHost
     /// async void method of the app is running (unless it waits for a dialog) and no HTTP request
     /// is open.
     /// </summary>
-    internal class UiThread : SynchronizationContext, IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+    internal class UiThread : SynchronizationContext
     {
         private static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds(60);
         private readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
         private readonly List<Timer> timers = new List<Timer>();
         private Thread thread;
         private int operations;
-        private int httpRequests;
         private DateTime lastActivity = DateTime.UtcNow;
 
         public UiThread()
         {
-            DiagnosticListener.AllListeners.Subscribe(this);
+            // Counting starts before the app opens its first request.
+            _ = HttpRequests.Open;
         }
 
         public bool IsCurrent => Thread.CurrentThread == thread;
@@ -80,13 +80,30 @@ namespace AppCommHost
         }
 
         /// <summary>
+        /// Runs the action on the calling thread as the UI thread: async code it starts comes back
+        /// to this thread's queue.
+        /// </summary>
+        public void Run(Action action)
+        {
+            thread = Thread.CurrentThread;
+            var callersContext = Current;
+            SetSynchronizationContext(this);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                SetSynchronizationContext(callersContext);
+            }
+        }
+
+        /// <summary>
         /// Runs the posted work on the calling thread, which becomes the UI thread, until the app
         /// is idle or the timeout has passed.
         /// </summary>
-        public void RunUntilIdle(Func<bool> dialogPending, TimeSpan timeout)
+        public void RunUntilIdle(Func<bool> dialogPending, TimeSpan timeout) => Run(() =>
         {
-            thread = Thread.CurrentThread;
-            SetSynchronizationContext(this);
             var end = DateTime.UtcNow + timeout;
             while (DateTime.UtcNow < end)
             {
@@ -103,12 +120,29 @@ namespace AppCommHost
                     }
                     lastActivity = DateTime.UtcNow;
                 }
-                else if (Volatile.Read(ref httpRequests) == 0 && (Volatile.Read(ref operations) == 0 || dialogPending()) && DateTime.UtcNow - lastActivity > Quiet)
+                else if (HttpRequests.Open == 0 && DateTime.UtcNow - HttpRequests.LastChange > Quiet && (Volatile.Read(ref operations) == 0 || dialogPending()) && DateTime.UtcNow - lastActivity > Quiet)
                 {
-                    return;
+                    break;
                 }
             }
+        });
+    }
+
+    /// <summary>
+    /// The HTTP requests of this process that are open, from the events of HttpClient.
+    /// </summary>
+    internal class HttpRequests : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+    {
+        private static int open;
+
+        static HttpRequests()
+        {
+            DiagnosticListener.AllListeners.Subscribe(new HttpRequests());
         }
+
+        public static int Open => Volatile.Read(ref open);
+
+        public static DateTime LastChange { get; private set; } = DateTime.UtcNow;
 
         void IObserver<DiagnosticListener>.OnNext(DiagnosticListener listener)
         {
@@ -119,10 +153,10 @@ namespace AppCommHost
         void IObserver<KeyValuePair<string, object>>.OnNext(KeyValuePair<string, object> value)
         {
             if (value.Key == "System.Net.Http.HttpRequestOut.Start")
-                Interlocked.Increment(ref httpRequests);
-            else if (value.Key == "System.Net.Http.HttpRequestOut.Stop")
-                Interlocked.Decrement(ref httpRequests);
-            lastActivity = DateTime.UtcNow;
+                Interlocked.Increment(ref open);
+            else if (value.Key == "System.Net.Http.HttpRequestOut.Stop" && Interlocked.Decrement(ref open) < 0)
+                Interlocked.Exchange(ref open, 0);
+            LastChange = DateTime.UtcNow;
         }
 
         void IObserver<DiagnosticListener>.OnCompleted()
