@@ -127,10 +127,16 @@ namespace CommServices
 
         public List<Employee> Employees { get; set; } = new List<Employee>();
 
+        /// <summary>
+        /// The data of the server started last in this process, for a program that runs it
+        /// in-process and looks at what it holds.
+        /// </summary>
+        public static CommData Current { get; private set; }
+
         public static CommData Load(string path)
         {
             var options = new JsonSerializerOptions { Converters = { new JsonStringEnumConverter(), new RelativeDateConverter() } };
-            return JsonSerializer.Deserialize<CommData>(File.ReadAllText(path), options);
+            return Current = JsonSerializer.Deserialize<CommData>(File.ReadAllText(path), options);
         }
 
         private class RelativeDateConverter : JsonConverter<DateTime>

@@ -24,7 +24,15 @@ namespace AppComm.Tests
         /// </summary>
         public string Url { get; }
 
-        public static CommServer Start()
+        /// <summary>
+        /// What the server holds now.
+        /// </summary>
+        public CommServices.CommData Data { get; private set; }
+
+        /// <summary>
+        /// The data file may be changed first: the shipped one is passed to it as JSON.
+        /// </summary>
+        public static CommServer Start(Action<System.Text.Json.Nodes.JsonNode> changeData = null)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -32,14 +40,22 @@ namespace AppComm.Tests
             listener.Stop();
 
             var certificate = Environment.GetEnvironmentVariable("SSL_CERT_FILE") ?? throw new InvalidOperationException("SSL_CERT_FILE must name the stand-in's certificate file.");
-            var args = new[] { "--urls", "https://127.0.0.1:" + port, "--cert", certificate };
+            var data = System.IO.Path.Combine(AppContext.BaseDirectory, "commservices.json");
+            if (changeData != null)
+            {
+                var json = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(data));
+                changeData(json);
+                data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "commservices-" + Guid.NewGuid().ToString("N") + ".json");
+                System.IO.File.WriteAllText(data, json.ToJsonString());
+            }
+            var args = new[] { "--urls", "https://127.0.0.1:" + port, "--cert", certificate, "--data", data };
             new Thread(() => typeof(CommServices.CommData).Assembly.EntryPoint.Invoke(null, new object[] { args })) { IsBackground = true }.Start();
             for (var attempt = 0; ; attempt++)
             {
                 try
                 {
                     using (new TcpClient("127.0.0.1", port))
-                        return new CommServer("https://127.0.0.1:" + port + "/");
+                        return new CommServer("https://127.0.0.1:" + port + "/") { Data = CommServices.CommData.Current };
                 }
                 catch (SocketException) when (attempt < 200)
                 {
