@@ -150,6 +150,8 @@ namespace AppComm.Tests
             Assert.Contains(Text("RES_New"), Screen.Text.Split('\n')[1]);
             Assert.DoesNotContain("(" + Text("RES_New") + ")", Screen.Text);
 
+            Assert.Contains(Text("RES_Answered") + "\nThanks", Tap("Holiday approved").Text);
+            Do("back");
             Tap("Swap on Friday");
             Assert.Contains(Text("RES_NotReplied"), Screen.Text);
             Assert.Contains("[Yes] [No]", Do("toolbar " + Text("RES_Answer")).Text);
