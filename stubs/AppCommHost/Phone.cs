@@ -83,7 +83,7 @@ namespace AppCommHost
             var text = words.Length > 2 ? words[2] : null;
 
             if (dialogs.Any() && verb != "answer" && verb != "")
-                return Message("answer the alert first");
+                return Render("answer the alert first");
 
             switch (verb)
             {
@@ -103,12 +103,12 @@ namespace AppCommHost
                     return Do(() => picker.SelectedIndex = picker.Items.IndexOf(text));
                 case "date" when target is DatePicker datePicker && DateTime.TryParseExact(text, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out var date):
                     return Do(() => datePicker.Date = date);
-                case "action" when target is Cell cell && cell.ContextActions.Any(x => x.Text == text):
-                    return Do(() => ((IMenuItemController)cell.ContextActions.First(x => x.Text == text)).Activate());
-                case "toolbar" when Screen?.Page?.ToolbarItems.Any(x => x.Text == argument) == true:
-                    return Do(() => ((IMenuItemController)Screen.Page.ToolbarItems.First(x => x.Text == argument)).Activate());
-                case "refresh" when Screen.Descendants(Screen?.Page).OfType<ListView>().Any(x => x.IsPullToRefreshEnabled):
-                    return Do(() => Screen.Descendants(Screen.Page).OfType<ListView>().First(x => x.IsPullToRefreshEnabled).BeginRefresh());
+                case "action" when (target as Cell)?.ContextActions.FirstOrDefault(x => x.Text == text) is MenuItem menuItem:
+                    return Do(() => ((IMenuItemController)menuItem).Activate());
+                case "toolbar" when Screen?.Page?.ToolbarItems.FirstOrDefault(x => x.Text == argument) is ToolbarItem toolbarItem:
+                    return Do(() => ((IMenuItemController)toolbarItem).Activate());
+                case "refresh" when Screen.Descendants(Screen?.Page).OfType<ListView>().FirstOrDefault(x => x.IsPullToRefreshEnabled) is ListView listView:
+                    return Do(() => listView.BeginRefresh());
                 case "back":
                     return Do(() => App.MainPage.SendBackButtonPressed());
                 case "menu" when App.MainPage is MasterDetailPage masterDetailPage:
@@ -124,7 +124,7 @@ namespace AppCommHost
                 case "resume":
                     return Do(() => App.SendResume());
             }
-            return Message(Usage);
+            return Render(Usage);
         }
 
         /// <summary>
@@ -143,11 +143,6 @@ namespace AppCommHost
             ui.Post(action);
             Settle(TimeSpan.FromSeconds(30));
             return Render();
-        }
-
-        private Screen Message(string message)
-        {
-            return Render(message);
         }
 
         /// <summary>
