@@ -28,8 +28,7 @@ namespace AppCommHost
         /// </summary>
         public Phone()
         {
-            Storage = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "AppComm");
-            Directory.CreateDirectory(Storage);
+            Storage = StorageFolder;
             Device.PlatformServices = new PlatformServices(ui);
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.RegisterSingleton<ISystemResourcesProvider>(new SystemResourcesProvider());
@@ -46,6 +45,11 @@ namespace AppCommHost
         /// The device's storage folder: settings, the app's cache and opened documents.
         /// </summary>
         public string Storage { get; }
+
+        /// <summary>
+        /// The storage folder of a phone made now: "AppComm" in the local application data folder.
+        /// </summary>
+        public static string StorageFolder => Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "AppComm")).FullName;
 
         public PushRegistrationService Push { get; } = new PushRegistrationService();
 

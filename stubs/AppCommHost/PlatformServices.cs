@@ -100,7 +100,7 @@ namespace AppCommHost
     /// Keeps Application.Properties in a file of the device's storage, so settings survive a
     /// restart.
     /// </summary>
-    internal class PropertiesDeserializer : IDeserializer
+    public class PropertiesDeserializer : IDeserializer
     {
         private readonly string path;
         private readonly DataContractSerializer serializer = new DataContractSerializer(typeof(Dictionary<string, object>));

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.Serialization;
 using System.Text.RegularExpressions;
 using AppCommHost;
 using Pelrimex.AppComm;
@@ -39,10 +38,7 @@ namespace AppComm.Tests
         protected void Configure(int employeeNumber = 4711, string password = "bus4711")
         {
             var properties = new Dictionary<string, object> { ["ServicesBaseUrl"] = Server.Url, ["EmployeeNumber"] = employeeNumber, ["Password"] = password };
-            var storage = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "AppComm");
-            Directory.CreateDirectory(storage);
-            using (var stream = File.Create(Path.Combine(storage, "properties.xml")))
-                new DataContractSerializer(typeof(Dictionary<string, object>)).WriteObject(stream, properties);
+            new PropertiesDeserializer(Path.Combine(Phone.StorageFolder, "properties.xml")).SerializePropertiesAsync(properties).Wait();
             System.Threading.Tasks.Task.Run(async () =>
             {
                 await new FunctionAccessService(Server.Url, employeeNumber, password).GetAllPermissionsAsync();
