@@ -76,6 +76,12 @@ namespace AppCommHost
         }
 
         /// <summary>
+        /// The user leaves the app: it goes to sleep and writes its properties, as the platform
+        /// does when the app leaves the screen.
+        /// </summary>
+        public void Leave() => Do(() => App.SendSleep());
+
+        /// <summary>
         /// Runs one command as the user's action and returns the screen after it.
         /// </summary>
         public Screen Execute(string command)

@@ -18,3 +18,4 @@ while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         Console.WriteLine("> " + line);
     Console.Write(phone.Execute(line));
 }
+phone.Leave();
