@@ -79,7 +79,7 @@ namespace AppCommHost
         /// The user leaves the app: it goes to sleep and writes its properties, as the platform
         /// does when the app leaves the screen.
         /// </summary>
-        public void Leave() => Do(() => App.SendSleep());
+        public Screen Leave() => Do(() => App.SendSleep());
 
         /// <summary>
         /// Runs one command as the user's action and returns the screen after it.
@@ -130,7 +130,7 @@ namespace AppCommHost
                 case "network" when argument == "off" || argument == "on":
                     return Do(() => CrossConnectivity.Current.IsConnected = argument == "on");
                 case "sleep":
-                    return Do(() => App.SendSleep());
+                    return Leave();
                 case "resume":
                     return Do(() => App.SendResume());
             }
