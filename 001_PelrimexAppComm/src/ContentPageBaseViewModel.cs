@@ -14,7 +14,7 @@ namespace Pelrimex.AppComm
     /// Base for pages that load cached data and then live data and show its age as a coloured bar.
     /// Messages and permission prompts are delegated to the page through events.
     /// </summary>
-    public abstract class ContentPageBaseViewModel : BindableBase, INotification, IPermission
+    public abstract class ContentPageBaseViewModel : BindableBase, INotification, IPermission, IDestructible
     {
         public event NotificationEventHandlerAsync NotifingAsync;
 
@@ -63,6 +63,7 @@ namespace Pelrimex.AppComm
         private bool isRefreshing;
         private bool isLoadingLive;
         private bool isLoadingCached;
+        private bool isDestroyed;
 
         private Color ageBarColor;
         private Command refreshCommand;
@@ -116,7 +117,8 @@ namespace Pelrimex.AppComm
         public ContentPageBaseViewModel(INavigationService navigationService)
         {
             NavigationService = navigationService;
-            // UpdateAgeBar returns true, so this timer keeps firing every 10 seconds.
+            // UpdateAgeBar returns true until the page is destroyed, so this timer fires every 10
+            // seconds while the page is in use.
             Device.StartTimer(updateAgeBarTimeSpan, UpdateAgeBar);
         }
 
@@ -248,6 +250,12 @@ namespace Pelrimex.AppComm
 
         private bool UpdateAgeBar()
         {
+            // A destroyed page's timer stops here.
+            if (isDestroyed)
+            {
+                return false;
+            }
+
             if (LastServerDateTime != null)
             {
                 // get difference between last time data was fetched from server and now
@@ -276,6 +284,11 @@ namespace Pelrimex.AppComm
 
             // Returning true keeps Device.StartTimer repeating.
             return true;
+        }
+
+        public void Destroy()
+        {
+            isDestroyed = true;
         }
 
         public async Task HandleException(Exception exception, bool appendInnerException = false)

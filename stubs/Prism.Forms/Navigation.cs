@@ -152,7 +152,11 @@ namespace Prism.Navigation
         private async Task ReplaceRootAsync(NavigationPage navigationPage, Queue<string> segments, NavigationParameters parameters, List<Page> shown)
         {
             if (!(navigationPage is INavigationPageOptions options) || options.ClearNavigationStackOnNavigation)
+            {
+                var cleared = navigationPage.Pages.Skip(1).ToList();
                 await navigationPage.PopToRootAsync(false);
+                cleared.ForEach(Destroy);
+            }
 
             // A root of the requested type is kept and told again; another is replaced.
             var root = navigationPage.RootPage;
@@ -197,13 +201,15 @@ namespace Prism.Navigation
         }
 
         /// <summary>
-        /// A page leaves a NavigationPage through GoBackAsync, the back button or PopAsync alike.
+        /// A page leaves a NavigationPage through GoBackAsync, the back button or PopAsync alike,
+        /// and is destroyed.
         /// </summary>
         private static void OnPopped(object sender, NavigationEventArgs e)
         {
             var parameters = new NavigationParameters();
             Call<INavigatedAware>(e.Page, x => x.OnNavigatedFrom(parameters));
             Call<INavigatedAware>(((NavigationPage)sender).CurrentPage, x => x.OnNavigatedTo(parameters));
+            Destroy(e.Page);
         }
 
         private static Page CurrentPage(Page root)

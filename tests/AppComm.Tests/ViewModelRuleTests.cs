@@ -64,7 +64,17 @@ namespace AppComm.Tests
         [Fact]
         public void CachedDataComesFirstLiveDataAtMostEveryFiveMinutesAndTheAgeBarShowsItsAge()
         {
+            // The bar is recoloured every ten seconds on the pages in use, not on a page that was left.
+            Configure();
             Start();
+            Tap(DateTime.Today.ToString("d"));
+            var left = ViewModel<DutyDetailsViewModel>();
+            Do("back");
+            var shown = ViewModel<DutiesViewModel>();
+            left.LastServerDateTime = shown.LastServerDateTime = DateTime.UtcNow.AddMinutes(-7);
+            Phone.WaitUntil(() => false, 11);
+            Assert.Equal(Color.DarkOrange, shown.AgeBarColor);
+            Assert.NotEqual(Color.DarkOrange, left.AgeBarColor);
 
             var old = Load(TimeSpan.FromMinutes(6), TimeSpan.Zero);
             Assert.Equal(new[] { false, true }, old.Loads);
