@@ -95,9 +95,8 @@ namespace Pelrimex.AppComm
                 //Your duty %(Duty)% begins in %(MinutesBeforePlanned)% minutes 
 
                 string messageTemplate;
-                // The duty info id is cast to the enum without a range check. An id outside the
-                // three handled values throws here, and that turns a successful registration into
-                // an exception for the caller.
+                // An id outside the three handled values adds no duty line, so the registration
+                // still reads as successful.
                 switch ((DutyStartDutyInfoId)dutyStartRegistration.DutyInfo.Id)
                 {
                     case DutyStartDutyInfoId.AlreadyRunning:
@@ -113,7 +112,8 @@ namespace Pelrimex.AppComm
                         break;
 
                     default:
-                        throw new InvalidOperationException("Unknown duty info id");
+                        messageTemplate = string.Empty;
+                        break;
                 }
 
                 message += LocalizationHelper.SubstituteParameters(messageTemplate, dutyStartRegistration.DutyInfo.Parameters);

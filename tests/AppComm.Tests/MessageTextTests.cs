@@ -73,7 +73,7 @@ namespace AppComm.Tests
                 Text("RES_YouAreLoggingOnOutsideOfThePermittedTimeSlot"),
                 Text("RES_VehicleparkingSpaceDataCannotBeAccessedAtPresent"),
                 ""), text);
-            Assert.Throws<InvalidOperationException>(() => new DutyStartResultMessage().GetMessage(new DutyStartRegistration { Result = DutyRegistrationResult.Success, DutyInfo = Resource(5, ("Duty", "101")) }));
+            Assert.Equal(Text("RES_ArrivesNotificationEntered") + "\n", new DutyStartResultMessage().GetMessage(new DutyStartRegistration { Result = DutyRegistrationResult.Success, DutyInfo = Resource(5, ("Duty", "101")) }));
         }
 
         [Fact]
