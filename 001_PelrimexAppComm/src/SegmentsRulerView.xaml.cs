@@ -54,13 +54,16 @@ namespace Pelrimex.AppComm
 
         void Draw()
         {
+            // A new binding context replaces the ticks and the bar drawn for the previous one.
+            Children.Clear();
             var startHours = StartTime?.TotalHours ?? 0;
             var duartionHours = (EndTime?.TotalHours ?? 0) - startHours;
             // A day end of 0 is read as midnight, giving a 24-hour end.
             if (dayEnd == 0) { dayEnd = 24; }
             var segments = dayEnd - dayStart;
             DrawTicks(segments);
-            DrawSegment(startHours, duartionHours, segments);
+            // The bar is placed from the day start, as the ticks are.
+            DrawSegment(startHours - dayStart, duartionHours, segments);
         }
 
 

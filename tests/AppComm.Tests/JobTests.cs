@@ -2,7 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using Pelrimex.AppComm;
+using Pelrimex.AppComm.Core;
 using Pelrimex.AppComm.Core.EmployeeRequestWebClient;
+using Xamarin.Forms;
 using Xunit;
 
 namespace AppComm.Tests
@@ -91,6 +93,15 @@ namespace AppComm.Tests
             Assert.Equal(13, screen.Split('\n').Count(x => x.Contains("{" + Text("RES_Overtime") + "}")));
             Assert.Contains("/// hatched", screen.Split('\n').Single(x => x.Contains(DateTime.Today.AddDays(3).ToString("d"))));
             Assert.DoesNotContain("/// hatched", screen.Split('\n').Single(x => x.Contains(DateTime.Today.ToString("d"))));
+
+            // A reused cell draws one ruler for its new duty, measured from the day start (04:00)
+            // over the operating day of 22 hours: 23 ticks and one bar.
+            var cell = (ViewCell)Screen.Target(Number(DateTime.Today.ToString("d")));
+            cell.BindingContext = ((ViewCell)Screen.Target(Number(DateTime.Today.AddDays(1).ToString("d")))).BindingContext;
+            var ruler = ((StackLayout)((AbsoluteLayout)cell.View).Children[0]).Children.OfType<SegmentsRulerView>().Single();
+            var bar = AbsoluteLayout.GetLayoutBounds(ruler.Children.Last());
+            Assert.Equal(23 + 1, ruler.Children.Count);
+            Assert.Equal((6 + 10 / 60.0 - 4) / 22, bar.X * (1 - bar.Width), 6);
 
             Assert.StartsWith("== " + Text("RES_DutyDetails"), Tap(DateTime.Today.ToString("d")).Text);
             Do("back");
