@@ -103,6 +103,7 @@ namespace Pelrimex.AppComm
 				case nameof(Model.IsAnswered):
 					RaisePropertyChanged(nameof(IsAnswered));
 					RaisePropertyChanged(nameof(AnsweredWith));
+					AnswerMessageCommand.ChangeCanExecute();
 					break;
 			}
 		}
@@ -114,7 +115,7 @@ namespace Pelrimex.AppComm
 		}
 
 		/// <summary>
-		/// The command's enabled state is not re-queried here when the message becomes answered;
+		/// The command's enabled state is re-queried when the message becomes answered;
 		/// OpenAnswerPicker checks again.
 		/// </summary>
 		public Command AnswerMessageCommand => answerMessageCommand ?? (answerMessageCommand = new Command(async () => await OpenAnswerPicker(), () => !Model.IsAnswered));

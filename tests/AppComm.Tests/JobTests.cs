@@ -169,6 +169,7 @@ namespace AppComm.Tests
             Assert.Contains(string.Format(Text("RES_MessageRepliedWith"), "No"), Do("answer No").Text);
             Do("answer OK");
             Assert.Contains(Text("RES_Answered"), Screen.Text);
+            Assert.Contains("toolbar: (" + Text("RES_Answer") + ")", Screen.Text);
             Assert.True(Employee().Messages.First(x => x.Id == 1).IsAnswered);
             Assert.Equal(2, Employee().Messages.First(x => x.Id == 1).Answers.Single().Id);
 
