@@ -63,8 +63,13 @@ namespace Pelrimex.AppComm
 				IsCreatingView = true;
 				try
 				{
-					await employeeRequestService.CancelRequestAsync(requestId);
-					RemoveRequest(requestId);
+					var result = await employeeRequestService.CancelRequestAsync(requestId);
+					// Only a withdrawal the server reports as done leaves the list; a refused one
+					// stays and its reason is shown.
+					if (result.Result == EmployeeRequestOperationResult.OK)
+						RemoveRequest(requestId);
+					else
+						await OnNotifyAsync(new NotificationEventArgs(MessageType.Error, new RequestOvertimeRequestMessage().GetMessage(result)));
 				}
 				catch (Exception ex)
 				{

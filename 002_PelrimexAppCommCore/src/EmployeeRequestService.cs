@@ -218,12 +218,12 @@ namespace Pelrimex.AppComm.Core
 		/// <returns>A task that represents the asynchronous cancellation operation.</returns>
 		public async System.Threading.Tasks.Task<EmployeeRequestResult> CancelRequestAsync(int taskId)
 		{
-			// The cached entry is removed before the server is asked, so if the call throws or
-			// reports a failure, the request is already missing locally until the next
-			// GetOvertimeEmployeeRequestsAsync.
+			// The server is asked first; the cached entry is removed only when it reports the
+			// cancellation as done, so a failed or refused one leaves the request listed.
+			var employeeRequestResult = await serviceClient.CancelRequestsTask(taskId);
 			var employeeRequests = await GetOvertimeEmployeeRequestsCachedAsync();
 			// A missing or empty cached list is skipped.
-			if (employeeRequests != null && employeeRequests.Any())
+			if (employeeRequestResult != null && employeeRequestResult.Result == EmployeeRequestOperationResult.OK && employeeRequests != null && employeeRequests.Any())
 			{
 				// A new collection is built instead of removing from the existing one, so holders
 				// of the previous instance keep seeing the cancelled request. Entries are matched
@@ -232,7 +232,7 @@ namespace Pelrimex.AppComm.Core
 				await UpdateOvertimeEmployeeRequestsCacheAsync(CreateCacheKey(null), employeeRequests); // currently no further specifications (parameters) needed for cache key
 			}
 
-			return await serviceClient.CancelRequestsTask(taskId);
+			return employeeRequestResult;
 		}
 		#endregion
 	}

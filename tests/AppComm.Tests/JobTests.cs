@@ -288,6 +288,13 @@ namespace AppComm.Tests
             Assert.DoesNotContain(Text("RES_Request") + " 2", Screen.Text);
             Assert.DoesNotContain(Employee().OvertimeRequests, x => x.Id == 2);
 
+            // An approved request cannot be withdrawn: it stays listed, on screen and in the cache.
+            Do("action " + Number(Text("RES_Request") + " 1") + " " + Text("RES_WithdrawRequest"));
+            Assert.Contains(Text("RES_ERROR_TheRequestHasAlreadyBeenProcessed"), Screen.Text);
+            Do("answer OK");
+            Assert.Contains(Text("RES_Request") + " 1", Screen.Text);
+            Assert.Contains(new EmployeeRequestService(Server.Url, 4711, "bus4711").GetOvertimeEmployeeRequestsCachedAsync().Result, x => x.Id == 1);
+
             Assert.StartsWith("== " + Text("RES_RequestOvertimePageTitle"), Do("toolbar " + Text("RES_New")).Text);
         }
 
