@@ -106,7 +106,8 @@ namespace Pelrimex.AppComm.Core
             // update xml & memory cache only if a valid cache key was computed
             if (cacheKey != null)
             {
-                await xmlCacheDocumentInfo.UpdateItemsByKeyAsync<DocumentInfo>(cacheKey, new System.Collections.ObjectModel.ObservableCollection<DocumentInfo>(infos));
+                // A null result is stored as null, as the other services store theirs.
+                await xmlCacheDocumentInfo.UpdateItemsByKeyAsync<DocumentInfo>(cacheKey, infos != null ? new System.Collections.ObjectModel.ObservableCollection<DocumentInfo>(infos) : null);
                 memoryCacheDocumentInfo[cacheKey] = infos;
             }
         }
