@@ -45,6 +45,8 @@ namespace Pelrimex.AppComm
             set { SetProperty(ref password, value); }
         }
 
+        private bool isLeaving;
+
         private bool canSaveSettingsAgain;
         private bool CanSaveSettingsAgain
         {
@@ -104,7 +106,11 @@ namespace Pelrimex.AppComm
                 await UpdateMenuItems();
                 await PushRegistration.SendRegistration();
 
-                await this.NavigationService.GoBackAsync();
+                // A save started by leaving the page must not go back a second time.
+                if (!isLeaving)
+                {
+                    await this.NavigationService.GoBackAsync();
+                }
             }
             catch (Exception exception)
             {
@@ -150,6 +156,7 @@ namespace Pelrimex.AppComm
 		{
             // Leaving the page saves automatically, but only when the entries are valid and no
             // save is already running.
+            isLeaving = true;
             if (SaveSettingsCommand.CanExecute(null))
             {
                 SaveSettingsCommand.Execute(null);
