@@ -5,14 +5,15 @@ using Xamarin.Forms;
 namespace Pelrimex.AppComm
 {
     /// <summary>
-    /// Convert parses a string into a TimeSpan. ConvertBack turns a TimeSpan into text, and a null
-    /// value gives "".
+    /// Convert parses a string into a TimeSpan, and anything else gives null. ConvertBack turns a
+    /// TimeSpan into text, and a null value gives "".
     /// </summary>
     public class DateTimeToStringConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return TimeSpan.Parse(value as string);
+            TimeSpan timeSpan;
+            return TimeSpan.TryParse(value as string, out timeSpan) ? timeSpan : (TimeSpan?)null;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
