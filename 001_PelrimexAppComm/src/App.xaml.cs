@@ -68,8 +68,10 @@ namespace Pelrimex.AppComm
                     await NavigationService.NavigateAsync(target, npms); // async void
                 }
             }
-            catch (Exception)
+            catch (Exception exception)
             {
+                // A target that cannot be opened is reported as the pages report their errors.
+                await MainPage.DisplayAlert(TextResource.RES_Error, ExceptionHandler.GetErrorMessage(exception), TextResource.RES_OK);
             }
         }
 

@@ -58,7 +58,7 @@ namespace Pelrimex.AppComm
                 if(viewModel != null && viewModel.InvalidDuty)
                 {                   
                     int hatchingStep = 8;
-                    SKPaint paint = new SKPaint { IsAntialias = true, 
+                    using SKPaint paint = new SKPaint { IsAntialias = true, 
                                                   Style = SKPaintStyle.Stroke, 
                                                   Color = parentColor, 
                                                   StrokeWidth = 1 };

@@ -102,6 +102,9 @@ namespace Pelrimex.AppComm
 						case Core.DutyWebClient.AbsenceInfoType.PlannedAbsence:
 							duty = $"{ TextResource.RES_PlannedAbsence }";
 							break;
+						case Core.DutyWebClient.AbsenceInfoType.UnplannedAbsence:
+							duty = $"{ TextResource.RES_UnplannedAbsence }";
+							break;
 						case Core.DutyWebClient.AbsenceInfoType.Holiday:
 							duty = $"{ TextResource.RES_Holiday }";
 							break;

@@ -51,11 +51,12 @@ namespace Pelrimex.AppComm.Localization
 			}
 			catch (Exception)
 			{
-				retVal = $"${Text}";
+				retVal = null;
 			}
 
-			// A key not found in the resources becomes "$" plus the key without "RES_", for
-			// example "RES_Save" shows as "$Save", so missing translations stay visible.
+			// A key not found in the resources, or a lookup that throws, becomes "$" plus the key
+			// without "RES_", for example "RES_Save" shows as "$Save", so missing translations stay
+			// visible.
 			if (retVal == null)
 			{
 				var key = Text;
