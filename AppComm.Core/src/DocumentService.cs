@@ -175,11 +175,11 @@ namespace Pelrimex.AppComm.Core
         {
             // Item1 is read as the content stream and Item2 as its length in bytes; the buffer is
             // sized from Item2 before reading.
-            var stfre = await serviceClient.GetFileAsync(documentId);
+            var streamAndLength = await serviceClient.GetFileAsync(documentId);
             byte[] bytes;
-            using (var stream = stfre.Item1)
+            using (var stream = streamAndLength.Item1)
             {
-                bytes = new byte[stfre.Item2];
+                bytes = new byte[streamAndLength.Item2];
                 var offset = 0;
                 // Reads until the buffer is full or the stream ends. Example: Item2 = 1000 with
                 // reads of 400 and 600 gives offset 400, then 1000, and the loop stops. If the
@@ -256,18 +256,18 @@ namespace Pelrimex.AppComm.Core
         }
 
         /// <summary>
-        /// Asynchronously removes the cached xml and memory file for each document which is not present in the given collection of resp. pelrimex.
+        /// Asynchronously removes the cached xml and memory file for each document which is not present in the given collection of ids.
         /// </summary>
-        /// <param name="newDocumentPelrimex">New document pelrimex.</param>
+        /// <param name="newDocumentIds">New document ids.</param>
         /// <returns>A task that represents the asynchronous remove operation.</returns>
-        private async Task RemoveNotNeededFileCacheAsync(List<Guid> newDocumentPelrimex)
+        private async Task RemoveNotNeededFileCacheAsync(List<Guid> newDocumentIds)
         {
-            if (newDocumentPelrimex != null)
+            if (newDocumentIds != null)
             {
                 // Keys of the documents still listed by the service; every cached file whose key
                 // is not among them is deleted from disk and from memory. An empty list clears all
                 // cached files.
-                var newDocumentIdKeys = newDocumentPelrimex.Select(x => CreateCacheKey(x)).ToList();
+                var newDocumentIdKeys = newDocumentIds.Select(x => CreateCacheKey(x)).ToList();
 
                 // get all xml cache keys on the disc
                 var xmlCacheItems = await xmlCacheDocumentFile.ReadAllItemsAsync<byte[]>();

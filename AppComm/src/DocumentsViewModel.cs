@@ -30,17 +30,17 @@ namespace Pelrimex.AppComm
         /// </summary>
         public Command OpenCommand => openCommand
                                       ?? (openCommand =
-                                          new Command<DocumentViewModel>(async x => await OpenAsync(x), CanExeceuteOpen));
+                                          new Command<DocumentViewModel>(async x => await OpenAsync(x), CanExecuteOpen));
 
         public Command DeleteCommand => deleteCommand
                                         ?? (deleteCommand =
                                             new Command<DocumentViewModel>(async x => await MarkAsDeletedAsync(x),
-                                                                           CanExcecuteDelete));
+                                                                           CanExecuteDelete));
 
         public Command AcknowledgeCommand => acknowledgeCommand
                                              ?? (acknowledgeCommand =
                                                  new Command<DocumentViewModel>(
-                                                     async x => await MarkAsAcknowledged(x), CanExcecuteAcknowledge));
+                                                     async x => await MarkAsAcknowledged(x), CanExecuteAcknowledge));
 
         private readonly DocumentService documentService;
         private Command openCommand;
@@ -105,7 +105,7 @@ namespace Pelrimex.AppComm
         /// </summary>
         private async Task OpenAsync(DocumentViewModel viewModel)
         {
-            // Blocks further opens through CanExeceuteOpen until this run ends; the command is not
+            // Blocks further opens through CanExecuteOpen until this run ends; the command is not
             // told to re-query, so the UI may not reflect it at once.
             canOpenAgain = false;
 
@@ -187,7 +187,7 @@ namespace Pelrimex.AppComm
             canOpenAgain = true;
         }
 
-        private bool CanExeceuteOpen(DocumentViewModel viewModel)
+        private bool CanExecuteOpen(DocumentViewModel viewModel)
         {
             return viewModel != null && canOpenAgain;
         }
@@ -220,7 +220,7 @@ namespace Pelrimex.AppComm
             {
                 try
                 {
-                    // The rule is checked again here because CanExcecuteDelete lets Android
+                    // The rule is checked again here because CanExecuteDelete lets Android
                     // through regardless.
                     if (CanDelete(viewModel))
                     {
@@ -309,7 +309,7 @@ namespace Pelrimex.AppComm
             return canAcknowledge;
         }
 
-        private bool CanExcecuteDelete(DocumentViewModel viewModel)
+        private bool CanExecuteDelete(DocumentViewModel viewModel)
         {
             var canDelete = CanDelete(viewModel);
             // On Android the command is always enabled; the rule is enforced when the command
@@ -324,7 +324,7 @@ namespace Pelrimex.AppComm
             return canDelete;
         }
 
-        private bool CanExcecuteAcknowledge(DocumentViewModel viewModel)
+        private bool CanExecuteAcknowledge(DocumentViewModel viewModel)
         {
             var canAcknowledge = CanAcknowledge(viewModel);
             switch (Device.RuntimePlatform)

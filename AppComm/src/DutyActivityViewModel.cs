@@ -20,14 +20,14 @@ namespace Pelrimex.AppComm
         public DutyActivityViewModel(DutyActivity model) : base(model)
         {
             // The text is computed only here; later changes to the model are not reflected.
-            DuytActivityText = CreateDuytActivityText(model);
+            DuytActivityText = CreateDutyActivityText(model);
         }
 
         /// <summary>
         /// Returns null for a null activity; an absence day shows only the date and an absence
         /// notice, any other day a full labelled block.
         /// </summary>
-        string CreateDuytActivityText(DutyActivity dutyActivity)
+        string CreateDutyActivityText(DutyActivity dutyActivity)
         {
             string dutyActivityText = null;
 

@@ -73,9 +73,9 @@ namespace Pelrimex.AppComm
                 string placeholder = srcText.Substring(startPos + "$(".Length, endPos - startPos - "$(".Length);
 
                 // extract parameter and format specifier
-                int pos0 = placeholder.IndexOf(':');
-                string id = (pos0 != -1) ? placeholder.Substring(0, pos0) : placeholder;
-                string formatSpecifier = (pos0 != -1) ? placeholder.Substring(pos0 + 1) : null;
+                int colonPos = placeholder.IndexOf(':');
+                string id = (colonPos != -1) ? placeholder.Substring(0, colonPos) : placeholder;
+                string formatSpecifier = (colonPos != -1) ? placeholder.Substring(colonPos + 1) : null;
 
                 // substitute variable parameter placeholders
                 if (!parameters.TryGetValue(id, out VariantParameter param))

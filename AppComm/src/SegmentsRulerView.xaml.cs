@@ -57,13 +57,13 @@ namespace Pelrimex.AppComm
             // A new binding context replaces the ticks and the bar drawn for the previous one.
             Children.Clear();
             var startHours = StartTime?.TotalHours ?? 0;
-            var duartionHours = (EndTime?.TotalHours ?? 0) - startHours;
+            var durationHours = (EndTime?.TotalHours ?? 0) - startHours;
             // A day end of 0 is read as midnight, giving a 24-hour end.
             if (dayEnd == 0) { dayEnd = 24; }
             var segments = dayEnd - dayStart;
             DrawTicks(segments);
             // The bar is placed from the day start, as the ticks are.
-            DrawSegment(startHours - dayStart, duartionHours, segments);
+            DrawSegment(startHours - dayStart, durationHours, segments);
         }
 
 

@@ -49,14 +49,14 @@ namespace Pelrimex.AppComm.Converters
                 Length = 200;
             }
             // A non-null value that is not a string makes this cast throw.
-            var str1 = (string)value;
+            var text = (string)value;
             // Null and empty input both give an empty string, never null.
-            if (string.IsNullOrEmpty(str1))
+            if (string.IsNullOrEmpty(text))
                 return string.Empty;
             // Strings shorter than Length are returned unchanged. Longer ones keep only the first
             // Length characters, so a 250-character string on a tablet becomes its first 200. A
             // string of exactly Length characters goes through Substring and comes back unchanged.
-            return str1.Length < this.Length ? str1 : str1.Substring(0, this.Length);
+            return text.Length < this.Length ? text : text.Substring(0, this.Length);
         }
 
         /// <summary>
