@@ -235,9 +235,9 @@ namespace Pelrimex.AppComm
 
 			try
 			{
-				var items = values.Where(item => item.IsAnswered).Count();
+				var answered = values.Where(item => item.IsAnswered).Count();
 				var all = values.Count();
-				count = $"{(all - items)}";
+				count = $"{(all - answered)}";
 				isVisible = true;
 			}
 			catch (Exception) { }

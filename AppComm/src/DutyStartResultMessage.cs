@@ -396,10 +396,10 @@ namespace Pelrimex.AppComm
         /// Appends label, separator, value, comma and line break in this order. A null value or a
         /// null lineBreak appends nothing for that part.
         /// </summary>
-        private void StringBuilderAppend(StringBuilder stringBuilder, string label, string semicolon, object value, string comma, string lineBreak)
+        private void StringBuilderAppend(StringBuilder stringBuilder, string label, string separator, object value, string comma, string lineBreak)
         {
             stringBuilder.Append(label);
-            stringBuilder.Append(semicolon);
+            stringBuilder.Append(separator);
             stringBuilder.Append(value);
             stringBuilder.Append(comma);
             stringBuilder.Append(lineBreak);

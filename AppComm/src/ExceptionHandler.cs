@@ -84,15 +84,15 @@ namespace Pelrimex.AppComm
             if (appendInnerException)
             {
                 Exception e = exception.InnerException;
-                string innerext = null;
+                string innerMessages = null;
                 while (e != null)
                 {
-                    innerext += e.Message + "\n";
+                    innerMessages += e.Message + "\n";
                     e = e.InnerException;
                 }
-                if (!string.IsNullOrEmpty(innerext))
+                if (!string.IsNullOrEmpty(innerMessages))
                 {
-                    msg += "\nInnerExceptions:\n" + innerext;
+                    msg += "\nInnerExceptions:\n" + innerMessages;
                 }
             }
 
