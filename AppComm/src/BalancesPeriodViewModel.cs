@@ -43,7 +43,7 @@ namespace Pelrimex.AppComm
                 // The details command is re-evaluated on every change so a second tap cannot open
                 // another page while one is being created.
                 SetProperty(ref isCreatingView, value);
-                ((Command)ShowDetailsCommand).ChangeCanExecute();
+                ShowDetailsCommand.ChangeCanExecute();
             }
         }
 
@@ -89,8 +89,8 @@ namespace Pelrimex.AppComm
                 if(SetProperty(ref model, value))
                 {
                     //Notify the commands enablility
-                    ((Command)FlipForwardCommand).ChangeCanExecute();
-                    ((Command)FlipBackwardCommand).ChangeCanExecute();
+                    FlipForwardCommand.ChangeCanExecute();
+                    FlipBackwardCommand.ChangeCanExecute();
 
                     // The title range depends on the model's item dates and must follow every
                     // model change.
@@ -149,8 +149,8 @@ namespace Pelrimex.AppComm
             if (e?.PropertyName == nameof(IsLoadingLive) ||
                 e?.PropertyName == nameof(IsLoadingCached))
             {
-                ((Command)FlipForwardCommand).ChangeCanExecute();
-                ((Command)FlipBackwardCommand).ChangeCanExecute();
+                FlipForwardCommand.ChangeCanExecute();
+                FlipBackwardCommand.ChangeCanExecute();
             }
         }
 
@@ -176,7 +176,7 @@ namespace Pelrimex.AppComm
         {
             get
             {
-                // Both flip commands are created on first read, so enablement refreshes that cast
+                // Both flip commands are created on first read, so enablement refreshes that read
                 // them can also create them early; their state comes from the loading flags only.
                 return flipBackwardCommand ?? (flipBackwardCommand = new Command<BalancesInfo>(async (x) => await FlipBackward(x), CanFlipBackward));
             }

@@ -19,7 +19,7 @@ namespace Pelrimex.AppComm
 			var cell = sender as Cell;
 
 			// Deselect the ListViewItem (otherwise they would stay gray after being tapped)
-			var listView = (sender as Cell)?.Parent as ListView;
+			var listView = cell?.Parent as ListView;
 
 			if (listView != null)
 			{
