@@ -52,7 +52,7 @@ namespace Pelrimex.AppComm
             try
             {
                 var uuidArgs = args as UuidNavigationArgs;
-                if (uuidArgs != null && uuidArgs != null && uuidArgs.Target != null)
+                if (uuidArgs != null && uuidArgs.Target != null)
                 {
                     // The target is wrapped in a NavigationPage so the opened screen gets a
                     // navigation bar.

@@ -112,12 +112,12 @@ namespace Pelrimex.AppComm
 			{
 				// A missing or wrongly typed service ends up as null here, so a later load would
 				// throw.
-				this.balanceService = balanceService = parameters ["BalanceService"] as BalanceService;
+				balanceService = parameters ["BalanceService"] as BalanceService;
 				
 				// A missing or non-DateTime date falls back to DateTime.MinValue and a missing
 				// number falls back to 0, so navigation never fails on absent values.
-				this.referenceDate = referenceDate = (parameters ["ReferenceDate"] is DateTime) ? (DateTime)parameters ["ReferenceDate"] : DateTime.MinValue;
-				this.accountNumber = accountNumber = (parameters ["Number"] is int) ? (int)parameters ["Number"] : 0;
+				referenceDate = (parameters ["ReferenceDate"] is DateTime) ? (DateTime)parameters ["ReferenceDate"] : DateTime.MinValue;
+				accountNumber = (parameters ["Number"] is int) ? (int)parameters ["Number"] : 0;
 			}
 			catch (Exception)
 			{
