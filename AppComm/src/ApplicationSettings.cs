@@ -183,11 +183,9 @@ namespace Pelrimex.AppComm
 
             try
             {
-                T value = properties.ContainsKey(keyname)
+                return properties.ContainsKey(keyname)
                     ? (T)properties[keyname]
                     : defaultValue;
-
-                return value;
             }
             catch (Exception)
             {
@@ -209,10 +207,8 @@ namespace Pelrimex.AppComm
         {
             get
             {
-                bool a = HasValidConnectionConfiguraion;
                 // Being configured also requires MaxFutureDuties above zero.
-                bool b = (MaxFutureDuties > 0);
-                return a && b;
+                return HasValidConnectionConfiguraion && MaxFutureDuties > 0;
             }
         }
 

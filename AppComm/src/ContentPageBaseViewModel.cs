@@ -37,9 +37,7 @@ namespace Pelrimex.AppComm
             // Expects a subscriber. With none the task is null and awaiting it throws, which
             // LoadLiveAsync reports as an error.
             Task<PermissionStatus> task = CheckPermissionAsync?.Invoke(this, e);
-            PermissionStatus status = await task;
-            
-            return status;
+            return await task;
         }
 
         /// <summary>

@@ -19,14 +19,11 @@ namespace Pelrimex.AppComm
         void DutyCell_OnTapped(object sender, EventArgs e)
         {           
             var cell = sender as Cell;
-            var tappedElement = sender as Cell;
 
-            if(tappedElement != null)
+            if(cell != null)
             {
                 // Clearing the selection drops the highlight the tap leaves on the row.
-                var parentElement = tappedElement?.Parent;
-
-                var listView = parentElement as ListView;
+                var listView = cell.Parent as ListView;
                 if (listView != null)
                     listView.SelectedItem = null;
             }
