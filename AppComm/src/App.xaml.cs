@@ -58,14 +58,14 @@ namespace Pelrimex.AppComm
                     // navigation bar.
                     var target = "NavigationPage/" + uuidArgs.Target;
 
-                    NavigationParameters npms = null;
+                    NavigationParameters navParams = null;
                     // An element uuid is passed only when the notification names one.
                     if (uuidArgs.Element != null)
                     {
-                        npms = new NavigationParameters();
-                        npms.Add(UuidNavigationArgs.ElementUuidKey, uuidArgs.Element);
+                        navParams = new NavigationParameters();
+                        navParams.Add(UuidNavigationArgs.ElementUuidKey, uuidArgs.Element);
                     }
-                    await NavigationService.NavigateAsync(target, npms); // async void
+                    await NavigationService.NavigateAsync(target, navParams); // async void
                 }
             }
             catch (Exception exception)
@@ -164,7 +164,7 @@ namespace Pelrimex.AppComm
             // skipped.
             if (ApplicationSettings.Instance.IsConfigured && IsConnected())
             {
-                var npms = new NavigationParameters();
+                var navParams = new NavigationParameters();
 
                 // Starts as true, so an exception leaves it true and only a definite mismatch
                 // leads to the loading page.
@@ -176,7 +176,7 @@ namespace Pelrimex.AppComm
                 }
                 catch (Exception ex)
                 {
-                    npms.Add("Exception", ex);
+                    navParams.Add("Exception", ex);
                 }
                 finally
                 {
@@ -186,10 +186,10 @@ namespace Pelrimex.AppComm
                         // the UI thread.
                         Device.BeginInvokeOnMainThread(() =>
                         {
-                            npms.Add("Message", TextResource.RES_ERROR_VersionOutdatedPleaseLoadNew);
+                            navParams.Add("Message", TextResource.RES_ERROR_VersionOutdatedPleaseLoadNew);
                             // The leading slash makes the path absolute, replacing the whole stack
                             // so the user cannot navigate back.
-                            NavigationService.NavigateAsync($"/{nameof(LoadingPage)}", npms);
+                            NavigationService.NavigateAsync($"/{nameof(LoadingPage)}", navParams);
                         });
                     }
                 }
